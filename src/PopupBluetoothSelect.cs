@@ -1,0 +1,110 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+public class PopupBluetoothSelect : UIbase
+{
+	public Button BtnBack;
+	public GameObject YouSheBei;
+	public GameObject MeiSheBei;
+	public Transform BluetoothBox;
+	public GameObject Item;
+	public bool ConnectingIsOK;
+	private GridLayoutGroup BoxGLGInfo;
+	private bool IsFindBluetooth;
+	private Dictionary<string,string> Dic = new Dictionary<string,string>();
+	public string muiid = string.Empty;
+	private const string MidiSe = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";
+	private const string MidiIO = "7772E5DB-3868-4112-A1A9-F2669D106BF3";
+	private void Awake()
+	{
+		BtnBack = transform.Find ("BackBtn").GetComponent<Button>();
+		YouSheBei = transform.Find ("ScrollView").gameObject;
+		MeiSheBei = transform.Find ("DotHaveBuetooth").gameObject;
+		BluetoothBox = transform.Find ("ScrollView/Viewport/Content").transform;
+		// Child 0 of the content is the template that entries are cloned from, and it is kept in
+		// the hierarchy.
+		Item = BluetoothBox.GetChild(0).gameObject;
+		BoxGLGInfo = BluetoothBox.GetComponent<GridLayoutGroup> ();
+		// Entries are spaced 70 units apart vertically.
+		BoxGLGInfo.spacing = new Vector2(0,70);
+	}
+	void Start ()
+	{
+	}
+
+	#region 继承自IUIPopup
+	public override void HideView()
+	{
+		// Entries are destroyed before the popup hides, so the next show starts empty.
+		ClearBoxAll(BluetoothBox);
+		base.HideView();
+	}
+	#endregion
+
+
+
+	int t_imer;
+	void Update()
+	{
+		if (IsFindBluetooth) {
+			// Counts frames only while searching. At 300 frames the list is rebuilt, which is
+			// about 5 seconds at 60 fps.
+			t_imer++;
+		}
+		if (t_imer >= 300)
+		{
+			t_imer = 0;
+			UpDataBlueToothList();
+		}
+
+	}
+	void fun_Add(string _name,string _uuid)
+	{
+		Debug.Log("Add："+_name+"|"+_uuid);
+		// Devices are keyed by name, and Dictionary.Add throws on a name that is already present.
+		Dic.Add (_name, _uuid);
+		UpDataBlueToothList ();
+	}
+	void UpDataBlueToothList()
+	{
+		if (Dic.Count > 0) {
+			YouSheBei.SetActive (true);
+			MeiSheBei.SetActive (false);
+		} else {
+			YouSheBei.SetActive (false);
+			MeiSheBei.SetActive (true);
+		}
+		Debug.Log ("UpdateBluetoothList");
+		// The template is hidden so it never shows as an entry itself.
+		Item.SetActive (false);
+		ClearBoxAll(BluetoothBox);
+		int num = 0;
+		foreach (KeyValuePair<string,string> bl in Dic)
+		{
+			Transform go = ((GameObject)Instantiate (Item)).transform;
+			go.gameObject.SetActive (true);
+			go.localPosition = Vector3.zero;
+			go.localScale = Vector3.one;
+			go.localRotation = Quaternion.Euler (0, 0, 0);
+			go.parent = BluetoothBox;
+			go.gameObject.SetActive (true);
+			ItemBluetoothInfo t_bt_od = go.GetComponent<ItemBluetoothInfo> ();
+			Debug.Log("MUID:"+muiid+"|"+bl.Value+"|"+(muiid == bl.Value));
+			t_bt_od.MyParent = this;
+			// An entry counts as linked when its id equals muiid.
+			t_bt_od.Reset (num, bl.Key, bl.Value,muiid == bl.Value ? true : false);
+			num += 1;
+		}
+	}
+
+
+    private void ClearBoxAll(Transform box)
+    {
+        // The loop stops at index 1, so child 0, the template, is never destroyed.
+        for (int i = box.childCount - 1; i > 0; i--)
+        {
+			Destroy(box.GetChild(i).gameObject);
+        }
+    }
+}
