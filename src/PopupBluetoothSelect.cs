@@ -34,9 +34,22 @@ public class PopupBluetoothSelect : UIbase
 	}
 
 	#region 继承自IUIPopup
+	public override void ShowView()
+	{
+		// While shown, a scan for BLE MIDI devices hands each one found to fun_Add.
+		base.ShowView();
+		IsFindBluetooth = true;
+		UpDataBlueToothList();
+		BleRadio.Scan(MidiSe, fun_Add);
+	}
+
 	public override void HideView()
 	{
-		// Entries are destroyed before the popup hides, so the next show starts empty.
+		// Entries are destroyed before the popup hides, and the scan stops with the found devices
+		// forgotten, so the next show starts empty.
+		IsFindBluetooth = false;
+		BleRadio.StopScan();
+		Dic.Clear();
 		ClearBoxAll(BluetoothBox);
 		base.HideView();
 	}
