@@ -14,7 +14,7 @@ static class Program
 
     static void Main()
     {
-        Scene scene = Scene.Build(Environment.GetEnvironmentVariable("PIANO_SERVER") ?? "http://localhost:5080/");
+        Scene scene = Scene.Build(Environment.GetEnvironmentVariable("PIANO_SERVER"));
         // The practice screen, which is not in this project, sets this handler; here it prints each note event.
         AndroidApp.single.OnEvent = (int[] e) => Console.WriteLine("note event {" + string.Join(",", e) + "}");
         Console.WriteLine(Help);

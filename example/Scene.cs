@@ -12,7 +12,8 @@ public class Scene
     public const string MidiService = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";    //BLE MIDI service
     public GameObject root;
 
-    /// <summary>A new start of the app: builds the scene and makes it active, so the scripts awake.</summary>
+    /// <summary>A new start of the app: builds the scene and makes it active, so the scripts awake.
+    /// A null serverUrl keeps HttpMngr's own setting.</summary>
     public static Scene Build(string serverUrl)
     {
         Engine.Reset();
@@ -23,7 +24,8 @@ public class Scene
         Add(c, "UIRelated", typeof(UIRelated));
         Add(c, "AndroidApp", typeof(keyboardlisten), typeof(AndroidApp));
         GameObject manage = Add(c, "UIManage", typeof(UIManage), typeof(HttpMngr));
-        manage.GetComponent<HttpMngr>().serverUrl = serverUrl;
+        if (serverUrl != null)
+            manage.GetComponent<HttpMngr>().serverUrl = serverUrl;
         UIManage ui = manage.GetComponent<UIManage>();
         ui.homePanel = Add(c, "HomePanel");
         ui.basePracticePanel = BuildBasePractice(c);

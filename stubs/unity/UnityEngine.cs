@@ -23,8 +23,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         internal static int frameCount;
 
-        /// <summary>Clears the scene, as a new start of the app does. A script's exception is logged and the
-        /// frame goes on, as in Unity.</summary>
+        /// <summary>Clears the scene, as a new start of the app does.</summary>
         public static void Reset()
         {
             objects.Clear();
@@ -37,6 +36,7 @@ namespace UnityEngine
         /// <summary>The key counts as pressed during the next frame.</summary>
         public static void PressKey(KeyCode key) { pressed.Add(key); }
 
+        /// <summary>One frame. A script's exception is logged and the frame goes on, as in Unity.</summary>
         public static void Frame(float deltaTime)
         {
             frameCount++;
@@ -57,7 +57,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
-            return objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>());
+            return objects.SelectMany(g => g.components.OfType<MonoBehaviour>());
         }
 
         static void Remove(GameObject go)
