@@ -26,12 +26,12 @@ public class AndroidApp : MonoBehaviour
         set
         {
             // The same delegate goes to both this class and keyboardlisten, and listening is
-            // switched on.
+            // switched on while a delegate is set.
             onevent = null;
             onevent = value;
             keylisten.OnEvent = null;
             keylisten.OnEvent = value;
-            keylisten.isListen = true;
+            keylisten.isListen = value != null;
         }
     }
 

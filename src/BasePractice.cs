@@ -227,7 +227,7 @@ public class BasePractice : MonoBehaviour
 
         // Rebuilds the category list and switches back to the second-level view.
         RefreshTwoLevelDir(table);            //刷新第二层界面
-        StaticData.onelevelIndex = (index - 1).ToString();
+        StaticData.onelevelIndex = nowLabery.ToString();
         ResetTowAndThree(2);
     }
     /// <summary>
@@ -278,11 +278,11 @@ public class BasePractice : MonoBehaviour
 
     private void ClearBoxAll(Transform box)
     {
-        // Stops above 0 and so keeps the first child. Destroy takes effect at the end of the
-        // frame, so removed children still count in childCount until then.
+        // Stops above 0 and so keeps the first child. The children go at once, so the new items
+        // take their indices at once.
         for (int i = box.childCount - 1; i > 0; i--)
         {
-            Destroy(box.GetChild(i).gameObject);
+            DestroyImmediate(box.GetChild(i).gameObject);
         }
     }
 

@@ -42,10 +42,10 @@ public class ChildInfoCell : MonoBehaviour {
 			using (WWW www = new WWW(imgURL)) {
 				yield return www;
 				Debug.Log ("加载头像："+www.url);
-				// An error is only logged; the sprite is still built from whatever texture WWW
-				// returns.
+				// On an error the current sprite is kept.
 				if (www.error != null) {
 					Debug.LogError ("www.error:" + www.error);
+					yield break;
 				}
 				Texture2D tex = www.texture;
 				// The rect covers the whole texture, and pivot (0,0) puts the origin at the

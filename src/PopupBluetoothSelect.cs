@@ -75,8 +75,8 @@ public class PopupBluetoothSelect : UIbase
 	void fun_Add(string _name,string _uuid)
 	{
 		Debug.Log("Add："+_name+"|"+_uuid);
-		// Devices are keyed by name, and Dictionary.Add throws on a name that is already present.
-		Dic.Add (_name, _uuid);
+		// Devices are keyed by name; a name found again keeps the last uuid.
+		Dic [_name] = _uuid;
 		UpDataBlueToothList ();
 	}
 	void UpDataBlueToothList()

@@ -63,6 +63,8 @@ public class BrowserTests
         h.Click("BasePracticePanel/BackHomeBtn");
         Assert.False(h.Shown("BasePracticePanel"));
         Assert.True(h.Shown("HomePanel"));
+        h.Click("HomePanel/PracticeBtn");
+        Assert.True(h.Shown(Levels + "1/Selected"));
     }
 
     [Fact]

@@ -55,6 +55,7 @@ public class StartTests
         plugin.SendMessage("onMidiNoteOn", "1#0#0#60#100");
         plugin.SendMessage("onMidiNoteOff", "1#0#0#60#0");
         AndroidApp.single.CloseUsbMidi();
+        Assert.False(plugin.GetComponent<keyboardlisten>().isListen);
         plugin.SendMessage("onMidiNoteOn", "1#0#0#62#90");
         Assert.Equal(new[] { new[] { 0, 60, 100 }, new[] { 1, 60, 0 } }, events);
     }

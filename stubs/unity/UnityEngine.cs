@@ -60,7 +60,7 @@ namespace UnityEngine
             return objects.SelectMany(g => g.components.OfType<MonoBehaviour>());
         }
 
-        static void Remove(GameObject go)
+        internal static void Remove(GameObject go)
         {
             go.SetActive(false);
             if (go.transform.parentField != null) go.transform.parentField.children.Remove(go.transform);
@@ -176,6 +176,8 @@ namespace UnityEngine
         {
             Engine.destroyQueue.Add((GameObject)obj);
         }
+
+        public static void DestroyImmediate(Object obj) { Engine.Remove((GameObject)obj); }
     }
 
     public sealed class GameObject : Object
