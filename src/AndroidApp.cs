@@ -85,7 +85,7 @@ public class AndroidApp : MonoBehaviour
     private void onMidiNoteOff(string content)
     {
         Debug.Log("1NoteOff: " + content);
-        int noteNo = GlobalTool.GetMidiDeveiceContent(content);
+        int noteNo = GlobalTool.GetMidiNote(content);
         if (OnEvent != null)
         {
             // Event layout is {kind, note, velocity}. Kind 1 is note-off, which always carries
@@ -99,7 +99,7 @@ public class AndroidApp : MonoBehaviour
     private void onMidiNoteOn(string content)
     {
         Debug.Log("2NoteOn: " + content);
-        int noteNo = GlobalTool.GetMidiDeveiceContent(content);
+        int noteNo = GlobalTool.GetMidiNote(content);
         if (OnEvent != null)
         {
             // Kind 0 is note-on. Velocity is the fifth '#'-separated field of content; fewer

@@ -31,7 +31,7 @@ public class BasePractice : MonoBehaviour
 
     public int DownLoaditem;
     private int activePanel = 2; //1 显示第一层列表，2 显示第二层列表
-    private int nowLabery = 0;
+    private int nowLevel = 0;
 
     private bool oneUIIsMove = false; //第一层界面是否处于移动状态
     private bool isPlay;
@@ -44,7 +44,7 @@ public class BasePractice : MonoBehaviour
         BackTwoBtn.gameObject.SetActive(false);
 
         // Every scroll change, including a drag, updates the arrow buttons.
-        OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.onValueChanged.AddListener((float valve) =>         //检测第一层界面的移动，并设置左移右移按钮状态
+        OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.onValueChanged.AddListener((float value) =>         //检测第一层界面的移动，并设置左移右移按钮状态
         {
             RefreshOnelevelBtn();
         });
@@ -52,13 +52,13 @@ public class BasePractice : MonoBehaviour
         {
             // Pops the entry that ShowBasePracticePanel pushed, then leaves directly through
             // Break.
-            ResetTowAndThree(2);
+            ResetTwoAndThree(2);
             StaticData.PopBackStack();
             Break();
         });
         BackTwoBtn.onClick.AddListener(() =>      //返回第二层
         {
-            ResetTowAndThree(2);
+            ResetTwoAndThree(2);
         });
         OneLeftBtn.onClick.AddListener(() =>     //左移按钮
         {
@@ -99,7 +99,7 @@ public class BasePractice : MonoBehaviour
         }
     }
 
-    private void ResetTowAndThree(int num)
+    private void ResetTwoAndThree(int num)
     {
         if (num == 2)
         {
@@ -115,9 +115,9 @@ public class BasePractice : MonoBehaviour
         }
     }
 
-    public void TowPanelToThreePanel()
+    public void TwoPanelToThreePanel()
     {
-        ResetTowAndThree(3);
+        ResetTwoAndThree(3);
     }
 
     public void Break()
@@ -212,7 +212,7 @@ public class BasePractice : MonoBehaviour
             OneLevelDirBox.transform.GetChild(index).GetComponent<ItemOneLevel>().Reset(true);//打开点击的设置为true
             // Only changes on an unlocked click. A locked click still rebuilds the second level
             // from the previous selection.
-            nowLabery = index - 1;
+            nowLevel = index - 1;
         }
         else if (StaticData.hashtable["isActivate"].ToString() != "1")
         {
@@ -223,12 +223,12 @@ public class BasePractice : MonoBehaviour
             UIManage.Single.popupCommonality.ShowView("该列表的歌曲正在制作。请耐心等待", null);
         }
         ArrayList list = StaticData.hashtable["menu"] as ArrayList; //取出第一层的数据
-        Hashtable table = list[nowLabery] as Hashtable;     //取出当前选择的数据，初始化第二层界面
+        Hashtable table = list[nowLevel] as Hashtable;     //取出当前选择的数据，初始化第二层界面
 
         // Rebuilds the category list and switches back to the second-level view.
         RefreshTwoLevelDir(table);            //刷新第二层界面
-        StaticData.onelevelIndex = nowLabery.ToString();
-        ResetTowAndThree(2);
+        StaticData.onelevelIndex = nowLevel.ToString();
+        ResetTwoAndThree(2);
     }
     /// <summary>
     /// 刷新第二级界面

@@ -13,7 +13,7 @@ public class GlobalTool
     /// <summary>
     /// 取出安卓插件消息"设备#线路#通道#音符#力度"中的音符号
     /// </summary>
-    public static int GetMidiDeveiceContent(string content)
+    public static int GetMidiNote(string content)
     {
         return int.Parse(content.Split('#')[3]);
     }

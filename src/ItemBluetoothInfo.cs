@@ -8,10 +8,10 @@ public class ItemBluetoothInfo : MonoBehaviour {
 	public Button BtnMy;
 	[SerializeField]
 	private int Index = 0;
-	private string sbname;
+	private string deviceName;
 	private string idstr;
 	private bool IsLink;
-	private const string MidiSe = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";
+	private const string MidiService = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";
 	private const string MidiIO = "7772E5DB-3868-4112-A1A9-F2669D106BF3";
 	private void Awake()
 	{
@@ -29,9 +29,9 @@ public class ItemBluetoothInfo : MonoBehaviour {
 	public void Reset(int index,string nickname,string idstr,bool Islink = false)
 	{
 		Index = index;
-		this.sbname = nickname;
+		this.deviceName = nickname;
 		this.idstr = idstr;
-		TxtNickName.text = sbname; 
+		TxtNickName.text = deviceName; 
 		IsLink = Islink;
 		// Shows connected only if the global Bluetooth flag is 1 and this entry is the linked one.
 		// IsLink is stored either way.
@@ -44,9 +44,9 @@ public class ItemBluetoothInfo : MonoBehaviour {
 			SetState(false);
 		}
 	}
-	public void SetState(bool bo)
+	public void SetState(bool isConnected)
 	{
-		if (bo)
+		if (isConnected)
 		{
 			TxtBtnState.text = "已连接（点击断开）";
 			TxtBtnState.color = new Color32(55, 255, 229, 255);
@@ -62,7 +62,7 @@ public class ItemBluetoothInfo : MonoBehaviour {
 	/// </summary>
 	void LinkOver()
 	{
-		Debug.Log("订阅:"+Index+"|"+sbname+"|"+TxtNickName.text+"|"+IsLink);
+		Debug.Log("订阅:"+Index+"|"+deviceName+"|"+TxtNickName.text+"|"+IsLink);
 		SetState (IsLink);
 	}
 }

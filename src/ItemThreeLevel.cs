@@ -15,17 +15,17 @@ public class ItemThreeLevel : MonoBehaviour
     private string DownLoadMusicMp3Url;
     private string DownLoadMusicJsonUrl;
 
-    private string lockpicUrl;       //本地路径
-    private string lockjsonUrl;
-    private string lockmusicUlrmp3;
-    private string lockmusicUlrwav;
+    private string localPicPath;       //本地路径
+    private string localJsonPath;
+    private string localMp3Path;
+    private string localWavPath;
 
 
     internal void Awake()
     {
         DownLoadBtn.onClick.AddListener(delegate ()       //点击进行下载文件
         {
-            LoadingScript.inst.ShowGoj();
+            LoadingScript.inst.Show();
             // Records which song is downloading, so other code can tell which row to update.
             UIManage.Single.basePracticePanel.DownLoaditem = index;
             StaticData.ThreelevelName = MusicNameTxt.text;
@@ -43,35 +43,35 @@ public class ItemThreeLevel : MonoBehaviour
             StaticData.MusicID = MusicID;
             // && binds tighter than ||. Files count as missing if both audio files are absent, or
             // the png is, or the json is. Either mp3 or wav is enough.
-            if (!GlobalTool.FileIsExist(lockmusicUlrwav, 1) && !GlobalTool.FileIsExist(lockmusicUlrmp3, 1) ||
-                !GlobalTool.FileIsExist(lockpicUrl, 1) || !GlobalTool.FileIsExist(lockjsonUrl, 1))            //判断本地文件是否存在 存在进入演奏界面
+            if (!GlobalTool.FileIsExist(localWavPath, 1) && !GlobalTool.FileIsExist(localMp3Path, 1) ||
+                !GlobalTool.FileIsExist(localPicPath, 1) || !GlobalTool.FileIsExist(localJsonPath, 1))            //判断本地文件是否存在 存在进入演奏界面
             {
                 UIManage.Single.popupCommonality.ShowView("本地文件丢失！\n请点击下载来获取完整的文件!", null);
             }
             else
             {
                 MidiInputNum.type = EMidiType.E14;
-                MusicVO mu = new MusicVO();
+                MusicVO music = new MusicVO();
                 // id is the row position, not MusicID.
-                mu.id = index.ToString();
-                mu.name = StaticData.ThreelevelName;
-                mu.progess = 0;
-                mu.isMusic = true;
-                mu.musicmuisc = true;
-                LoadingScript.inst.ShowGoj();
+                music.id = index.ToString();
+                music.name = StaticData.ThreelevelName;
+                music.progress = 0;
+                music.isMusic = true;
+                music.musicmuisc = true;
+                LoadingScript.inst.Show();
                 // Sets up the practice panel with this song before its local files are loaded into
                 // it.
-                UIManage.Single.PracticePanel.practicePanel.Initialized(mu,1,1);
-                    UIManage.Single.PracticePanel.practicePanel.LoadNowScore(lockpicUrl, 1, false);
-                    UIManage.Single.PracticePanel.practicePanel.LoadConfig(lockjsonUrl, 1, false);
+                UIManage.Single.PracticePanel.practicePanel.Initialized(music,1,1);
+                    UIManage.Single.PracticePanel.practicePanel.LoadNowScore(localPicPath, 1, false);
+                    UIManage.Single.PracticePanel.practicePanel.LoadConfig(localJsonPath, 1, false);
                     // mp3 is used when present; wav only otherwise.
-                    if (GlobalTool.FileIsExist(lockmusicUlrmp3, 1))
+                    if (GlobalTool.FileIsExist(localMp3Path, 1))
                     {
-                        UIManage.Single.PracticePanel.practicePanel.LoadMusic(lockmusicUlrmp3, 1, false);
+                        UIManage.Single.PracticePanel.practicePanel.LoadMusic(localMp3Path, 1, false);
                     }
                     else
                     {
-                        UIManage.Single.PracticePanel.practicePanel.LoadMusic(lockmusicUlrwav, 1, false);
+                        UIManage.Single.PracticePanel.practicePanel.LoadMusic(localWavPath, 1, false);
                     }
                 UIManage.Single.basePracticePanel.gameObject.SetActive(false);
                 UIManage.Single.PracticePanel.ShowPanel();
@@ -81,27 +81,27 @@ public class ItemThreeLevel : MonoBehaviour
     }
 
 
-    public void Reset(int musicid,string name, int le, int num, string pngurl, string mp3url, string jsonurl)
+    public void Reset(int musicid,string name, int level, int num, string pngurl, string mp3url, string jsonurl)
     {
         MusicID = musicid;
         index = num;
         MusicNameTxt.text = name;
-        // le must be a valid child index of MusicLevelObj, or this throws. Nothing here hides a
+        // level must be a valid child index of MusicLevelObj, or this throws. Nothing here hides a
         // child set earlier.
-        MusicLevelObj.transform.GetChild(le).gameObject.SetActive(true);
+        MusicLevelObj.transform.GetChild(level).gameObject.SetActive(true);
         DownLoadMusicPngUrl = pngurl;
         DownLoadMusicMp3Url = mp3url;
         DownLoadMusicJsonUrl = jsonurl;
         // Paths use the StaticData indexes current at Reset time. With onelevelIndex "2",
         // twolevelIndex "0" and MusicID 15, the png path is persistentDataPath/2/0/15.png.
-        lockpicUrl = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".png"; ;
-        lockjsonUrl = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".json"; ;
-        lockmusicUlrmp3 = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".mp3"; ;
-        lockmusicUlrwav = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".wav"; ;
+        localPicPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".png"; ;
+        localJsonPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".json"; ;
+        localMp3Path = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".mp3"; ;
+        localWavPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".wav"; ;
 
         // Same missing-file rule as InsertBtn. It decides whether Download or Play is offered.
-        if (!GlobalTool.FileIsExist(lockmusicUlrwav, 1) && !GlobalTool.FileIsExist(lockmusicUlrmp3, 1) ||
-            !GlobalTool.FileIsExist(lockpicUrl, 1) || !GlobalTool.FileIsExist(lockjsonUrl, 1))
+        if (!GlobalTool.FileIsExist(localWavPath, 1) && !GlobalTool.FileIsExist(localMp3Path, 1) ||
+            !GlobalTool.FileIsExist(localPicPath, 1) || !GlobalTool.FileIsExist(localJsonPath, 1))
         {
             DownLoadBtn.enabled = true;
             DownLoadBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);            //根据文件是否下载设置下载和演奏按钮状态

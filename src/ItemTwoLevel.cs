@@ -14,7 +14,7 @@ public class ItemTwoLevel : MonoBehaviour
 
     public void OnClickTwoBtn()
     {
-        UIManage.Single.basePracticePanel.TowPanelToThreePanel();
+        UIManage.Single.basePracticePanel.TwoPanelToThreePanel();
         // Must be set before RefreshThreeLevelDir, because each song row builds its local paths
         // from twolevelIndex.
         StaticData.twolevelIndex = m_Index.ToString();

@@ -29,7 +29,7 @@ public class LoadingScript : MonoBehaviour {
         gameObject.SetActive(false);
     }
 
-    public void ShowGoj()
+    public void Show()
     {
         gameObject.SetActive(true);
     }

@@ -98,16 +98,16 @@ public class PopupActive : UIbase
             UIManage.Single.popupTitleCommonality.ShowView("如何获取激活码", ActiveHelpTxt);
         });
 
-        InputActiveNum.onValueChanged.AddListener(InputOnvalueChage);
-        InputPhone.onValueChanged.AddListener(InputOnvalueChage);
-        InputPhoneActiveNum.onValueChanged.AddListener(InputOnvalueChage);
+        InputActiveNum.onValueChanged.AddListener(InputOnValueChange);
+        InputPhone.onValueChanged.AddListener(InputOnValueChange);
+        InputPhoneActiveNum.onValueChanged.AddListener(InputOnValueChange);
 
         // Called once so every hint starts hidden.
-        InputOnvalueChage(string.Empty);
+        InputOnValueChange(string.Empty);
     }
 
 
-    private void InputOnvalueChage(string txt)
+    private void InputOnValueChange(string txt)
     {
         // Any edit in any field hides all hints.
         for (int i = 0; i < help.Length; i++)

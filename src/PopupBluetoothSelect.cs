@@ -10,11 +10,11 @@ public class PopupBluetoothSelect : UIbase
 	public Transform BluetoothBox;
 	public GameObject Item;
 	public bool ConnectingIsOK;
-	private GridLayoutGroup BoxGLGInfo;
+	private GridLayoutGroup BoxGridLayout;
 	private bool IsFindBluetooth;
-	private Dictionary<string,string> Dic = new Dictionary<string,string>();
+	private Dictionary<string,string> Devices = new Dictionary<string,string>();
 	public string muiid = string.Empty;
-	private const string MidiSe = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";
+	private const string MidiService = "03B80E5A-EDE8-4B33-A751-6CE34EC4C700";
 	private const string MidiIO = "7772E5DB-3868-4112-A1A9-F2669D106BF3";
 	private void Awake()
 	{
@@ -25,22 +25,22 @@ public class PopupBluetoothSelect : UIbase
 		// Child 0 of the content is the template that entries are cloned from, and it is kept in
 		// the hierarchy.
 		Item = BluetoothBox.GetChild(0).gameObject;
-		BoxGLGInfo = BluetoothBox.GetComponent<GridLayoutGroup> ();
+		BoxGridLayout = BluetoothBox.GetComponent<GridLayoutGroup> ();
 		// Entries are spaced 70 units apart vertically.
-		BoxGLGInfo.spacing = new Vector2(0,70);
+		BoxGridLayout.spacing = new Vector2(0,70);
 	}
 	void Start ()
 	{
 	}
 
-	#region 继承自IUIPopup
+	#region 继承自UIbase
 	public override void ShowView()
 	{
-		// While shown, a scan for BLE MIDI devices hands each one found to fun_Add.
+		// While shown, a scan for BLE MIDI devices hands each one found to AddDevice.
 		base.ShowView();
 		IsFindBluetooth = true;
-		UpDataBlueToothList();
-		BleRadio.Scan(MidiSe, fun_Add);
+		UpdateBluetoothList();
+		BleRadio.Scan(MidiService, AddDevice);
 	}
 
 	public override void HideView()
@@ -49,7 +49,7 @@ public class PopupBluetoothSelect : UIbase
 		// forgotten, so the next show starts empty.
 		IsFindBluetooth = false;
 		BleRadio.StopScan();
-		Dic.Clear();
+		Devices.Clear();
 		ClearBoxAll(BluetoothBox);
 		base.HideView();
 	}
@@ -57,31 +57,31 @@ public class PopupBluetoothSelect : UIbase
 
 
 
-	int t_imer;
+	int timer;
 	void Update()
 	{
 		if (IsFindBluetooth) {
 			// Counts frames only while searching. At 300 frames the list is rebuilt, which is
 			// about 5 seconds at 60 fps.
-			t_imer++;
+			timer++;
 		}
-		if (t_imer >= 300)
+		if (timer >= 300)
 		{
-			t_imer = 0;
-			UpDataBlueToothList();
+			timer = 0;
+			UpdateBluetoothList();
 		}
 
 	}
-	void fun_Add(string _name,string _uuid)
+	void AddDevice(string _name,string _uuid)
 	{
 		Debug.Log("Add："+_name+"|"+_uuid);
 		// Devices are keyed by name; a name found again keeps the last uuid.
-		Dic [_name] = _uuid;
-		UpDataBlueToothList ();
+		Devices [_name] = _uuid;
+		UpdateBluetoothList ();
 	}
-	void UpDataBlueToothList()
+	void UpdateBluetoothList()
 	{
-		if (Dic.Count > 0) {
+		if (Devices.Count > 0) {
 			YouSheBei.SetActive (true);
 			MeiSheBei.SetActive (false);
 		} else {
@@ -93,7 +93,7 @@ public class PopupBluetoothSelect : UIbase
 		Item.SetActive (false);
 		ClearBoxAll(BluetoothBox);
 		int num = 0;
-		foreach (KeyValuePair<string,string> bl in Dic)
+		foreach (KeyValuePair<string,string> bl in Devices)
 		{
 			Transform go = ((GameObject)Instantiate (Item)).transform;
 			go.gameObject.SetActive (true);
@@ -102,11 +102,11 @@ public class PopupBluetoothSelect : UIbase
 			go.localRotation = Quaternion.Euler (0, 0, 0);
 			go.parent = BluetoothBox;
 			go.gameObject.SetActive (true);
-			ItemBluetoothInfo t_bt_od = go.GetComponent<ItemBluetoothInfo> ();
+			ItemBluetoothInfo itemInfo = go.GetComponent<ItemBluetoothInfo> ();
 			Debug.Log("MUID:"+muiid+"|"+bl.Value+"|"+(muiid == bl.Value));
-			t_bt_od.MyParent = this;
+			itemInfo.MyParent = this;
 			// An entry counts as linked when its id equals muiid.
-			t_bt_od.Reset (num, bl.Key, bl.Value,muiid == bl.Value ? true : false);
+			itemInfo.Reset (num, bl.Key, bl.Value,muiid == bl.Value ? true : false);
 			num += 1;
 		}
 	}

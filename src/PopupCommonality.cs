@@ -7,26 +7,26 @@ public class PopupCommonality : UIbase
 {
     public Text TextHelp;
     public Button BtnBack;
-    System.Action ActAddA;
+    System.Action BackCallback;
     private void Awake()
     {
         BtnBack.onClick.AddListener(() =>
         {
             HideView();
             // The stored callback runs after the popup hides.
-            if (ActAddA != null)
-                ActAddA();
+            if (BackCallback != null)
+                BackCallback();
         });
     }
 
 
 
-    public void ShowView(string txt,System.Action adda = null)
+    public void ShowView(string txt,System.Action callback = null)
     {
         ShowView();
         TextHelp.text = txt;
         // A null callback leaves any earlier stored one in place.
-        if (adda != null)
-            ActAddA = adda;
+        if (callback != null)
+            BackCallback = callback;
     }
 }

@@ -27,7 +27,7 @@ public class PopupMidiSelect : UIbase
 		});
         BtnBackOneList.onClick.AddListener(() => 
         {
-            ResfetBox(1);
+            ResetBox(1);
 
         });
     }
@@ -49,7 +49,7 @@ public class PopupMidiSelect : UIbase
 		// In user-defined mode both brand and model go back to index 0.
 		StaticData.MidiConfigListIndex = (bool.Parse(PlayerPrefs.GetString ("IsUser_Defined")))?0:StaticData.MidiConfigListIndex;
 		StaticData.MidiSelectIndex = (bool.Parse(PlayerPrefs.GetString ("IsUser_Defined")))?0:StaticData.MidiSelectIndex;
-        ResfetBox(1);
+        ResetBox(1);
         base.ShowView();
     }
 
@@ -62,14 +62,14 @@ public class PopupMidiSelect : UIbase
 			PlayerPrefs.SetInt ("MidiConfigListIndex", MidiConfigListIndex);
 			PlayerPrefs.SetString ("IsUser_Defined", "False");
 		}
-		ResfetBox(1);
+		ResetBox(1);
 		UIManage.Single.midiKeyConfigPanel.LoadMidiKey ();
         base.HideView(); 
     }
     /// <summary>
     /// 获取品牌列表初始化盒子
     /// </summary>
-	public void ResfetBox()
+	public void ResetBox()
 	{
 		ClearBoxAll(MidiSelectBox.transform);
 		ArrayList midiConfigAl = StaticData.hashtable["brands"] as ArrayList;
@@ -94,7 +94,7 @@ public class PopupMidiSelect : UIbase
 	/// 1会刷新选择所有品牌 2会刷新当前品牌下的所有乐器名称
 	/// </summary>
 	/// <param name="type">Type.</param>
-	public void ResfetBox(int type)
+	public void ResetBox(int type)
 	{
 		ArrayList midiConfigAl =  StaticData.hashtable["brands"] as ArrayList;
 		if (type == 1) {
@@ -119,7 +119,7 @@ public class PopupMidiSelect : UIbase
 				go.transform.GetChild (0).GetChild (1).gameObject.SetActive (StaticData.MidiConfigListIndex == i ? true : false);
                 go.GetComponent<Button> ().onClick.AddListener(()=>{
 					MidiConfigListIndex = int.Parse(go.name);
-					ResfetBox(2);
+					ResetBox(2);
 				});
 			}
 
@@ -149,7 +149,7 @@ public class PopupMidiSelect : UIbase
 				go.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = data ["brandName"] .ToString ()+"-"+data["modelNum"].ToString ();
 				// Fires when a toggle turns off as well as on, and commits both brand and model to
 				// StaticData.
-				go.GetComponent<Toggle> ().onValueChanged.AddListener (delegate (bool bo) {
+				go.GetComponent<Toggle> ().onValueChanged.AddListener (delegate (bool isOn) {
 					MidiSelectIndex = int.Parse (go.name);
 					StaticData.MidiConfigListIndex = MidiConfigListIndex;
 					StaticData.MidiSelectIndex = MidiSelectIndex;

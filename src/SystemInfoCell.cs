@@ -6,7 +6,7 @@ public class SystemInfoCell : MonoBehaviour {
 
 	private  Transform _root;
 	private string id;	
-	private Text contenText;
+	private Text contentText;
 	private Text timeText;
 	private GameObject isReadText;
 	private bool isRead;
@@ -19,7 +19,7 @@ public class SystemInfoCell : MonoBehaviour {
 	// Use this for initialization
 	void Awake() {
 		_root = transform;
-		contenText  = _root.FindChild("contentText").GetComponent<Text>();
+		contentText  = _root.FindChild("contentText").GetComponent<Text>();
 		timeText         = _root.FindChild("timeText").GetComponent<Text>();
 		isReadText     = _root.FindChild("isReadText").gameObject;
 		// The unread marker stays hidden until setIsRead runs.
@@ -32,9 +32,9 @@ public class SystemInfoCell : MonoBehaviour {
 		// Content longer than 10 characters is cut to 10 plus "...", so 12 characters show as 10
 		// followed by "...". Content of exactly 10 is shown whole. Null content throws.
 		if(content.Length <= 10){
-			contenText.text = content;
+			contentText.text = content;
 		}else{
-			contenText.text = content.Substring(0,10) + "...";
+			contentText.text = content.Substring(0,10) + "...";
 		}
 		timeText.text = time;
 		setIsRead (isRead);
