@@ -27,9 +27,7 @@ public class AndroidApp : MonoBehaviour
         {
             // The same delegate goes to both this class and keyboardlisten, and listening is
             // switched on while a delegate is set.
-            onevent = null;
             onevent = value;
-            keylisten.OnEvent = null;
             keylisten.OnEvent = value;
             keylisten.isListen = value != null;
         }
@@ -40,8 +38,7 @@ public class AndroidApp : MonoBehaviour
 
     public void Awake()
     {
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen awake while the app runs.
-        Screen.sleepTimeout = (-1);
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         single = this;
         keylisten = GetComponent<keyboardlisten>();
         // Notes are ignored until a handler is assigned through OnEvent.

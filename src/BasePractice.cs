@@ -140,30 +140,30 @@ public class BasePractice : MonoBehaviour
     {
         // The 0.001 and 0.999 margins absorb float drift after repeated arrow steps. At the left
         // end the left arrow is greyed out; at the right end the right arrow is.
-        if (OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value == 0 || OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value <= 0.001f)
+        if (OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value <= 0.001f)
         {
             OneLeftBtn.enabled = false;
             OneLeftBtn.GetComponent<Image>().color = new Color(0.25f, 0.25f, 0.25f, 1);
             OneRightBtn.gameObject.SetActive(true);
             OneRightBtn.enabled = true;
-            OneRightBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            OneRightBtn.GetComponent<Image>().color = Color.white;
         }
-        else if (OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value == 1 || OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value >= 0.999f)
+        else if (OneUIPanel.GetComponent<ScrollRect>().horizontalScrollbar.value >= 0.999f)
         {
             OneRightBtn.enabled = false;
             OneRightBtn.GetComponent<Image>().color = new Color(0.25f, 0.25f, 0.25f, 1);
             OneLeftBtn.gameObject.SetActive(true);
             OneLeftBtn.enabled = true;
-            OneLeftBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            OneLeftBtn.GetComponent<Image>().color = Color.white;
         }
         else
         {
             OneRightBtn.gameObject.SetActive(true);
             OneRightBtn.enabled = true;
-            OneRightBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            OneRightBtn.GetComponent<Image>().color = Color.white;
             OneLeftBtn.gameObject.SetActive(true);
             OneLeftBtn.enabled = true;
-            OneLeftBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+            OneLeftBtn.GetComponent<Image>().color = Color.white;
         }
     }
 
@@ -184,12 +184,11 @@ public class BasePractice : MonoBehaviour
             oneLevel.transform.SetParent(OneLevelDirBox.transform);                    //设置Oprefab无位移
             oneLevel.transform.localPosition = Vector3.zero;
             oneLevel.transform.localScale = Vector3.one;
-            // i is always below list.Count, so this is simply list[i].
-            Hashtable oneData = list[i % list.Count] as Hashtable;                       //遍历数据，初始化Oprefab数据
+            Hashtable oneData = list[i] as Hashtable;                       //遍历数据，初始化Oprefab数据
             // Icon sets cycle through six, so the seventh level reuses set 1. Every level is
             // unlocked when isActivate is "1"; otherwise only levels whose isfree is "0" are.
             oneLevel.GetComponent<ItemOneLevel>().Reset(i, oneData["name"].ToString(), (i % 6) + 1, (i % 6) + 1, false,
-                    StaticData.hashtable["isActivate"].ToString() == "1" ? true : (oneData["isfree"].ToString() == "0" ? true : false));
+                    StaticData.hashtable["isActivate"].ToString() == "1" || oneData["isfree"].ToString() == "0");
         }
         // Selects the first level, so the second level is filled as soon as the panel opens.
         RefreshOneLevelDir(0);              //默认刷新第0个难度

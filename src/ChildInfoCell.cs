@@ -50,7 +50,7 @@ public class ChildInfoCell : MonoBehaviour {
 				Texture2D tex = www.texture;
 				// The rect covers the whole texture, and pivot (0,0) puts the origin at the
 				// bottom-left corner.
-				headImage.sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), new Vector2 (0, 0));
+				headImage.sprite = Sprite.Create (tex, new Rect (0, 0, tex.width, tex.height), Vector2.zero);
 			}
 		}
 		

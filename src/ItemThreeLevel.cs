@@ -94,17 +94,17 @@ public class ItemThreeLevel : MonoBehaviour
         DownLoadMusicJsonUrl = jsonurl;
         // Paths use the StaticData indexes current at Reset time. With onelevelIndex "2",
         // twolevelIndex "0" and MusicID 15, the png path is persistentDataPath/2/0/15.png.
-        localPicPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".png"; ;
-        localJsonPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".json"; ;
-        localMp3Path = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".mp3"; ;
-        localWavPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".wav"; ;
+        localPicPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".png";
+        localJsonPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".json";
+        localMp3Path = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".mp3";
+        localWavPath = Application.persistentDataPath + "/" + StaticData.onelevelIndex + "/" + StaticData.twolevelIndex + "/" + MusicID + ".wav";
 
         // Same missing-file rule as InsertBtn. It decides whether Download or Play is offered.
         if (!GlobalTool.FileIsExist(localWavPath, 1) && !GlobalTool.FileIsExist(localMp3Path, 1) ||
             !GlobalTool.FileIsExist(localPicPath, 1) || !GlobalTool.FileIsExist(localJsonPath, 1))
         {
             DownLoadBtn.enabled = true;
-            DownLoadBtn.GetComponent<Image>().color = new Color(1, 1, 1, 1);            //根据文件是否下载设置下载和演奏按钮状态
+            DownLoadBtn.GetComponent<Image>().color = Color.white;            //根据文件是否下载设置下载和演奏按钮状态
             InsertBtn.gameObject.SetActive(false);
         }
         else

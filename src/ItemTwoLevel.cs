@@ -32,7 +32,7 @@ public class ItemTwoLevel : MonoBehaviour
     {
         m_Index = num;
         MusicName.text = name;
-        m_Data = ht != null ? ht : null;
+        m_Data = ht;
         // Adds a listener on every call. Resetting the same instance twice would run OnClickTwoBtn
         // twice per click.
         m_Btn.onClick.AddListener(OnClickTwoBtn);

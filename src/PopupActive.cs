@@ -153,8 +153,7 @@ public class PopupActive : UIbase
 
 	public string GetTheOneID(){
 		// The prefix is the fixed text "UNITY_ANDROID|" on every platform.
-		string backVal = "UNITY_ANDROID|"+SystemInfo.deviceUniqueIdentifier;
-		return backVal;
+		return "UNITY_ANDROID|"+SystemInfo.deviceUniqueIdentifier;
 	}
 
     void CallBackIsActive(Hashtable backdata)

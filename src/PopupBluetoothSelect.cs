@@ -95,18 +95,17 @@ public class PopupBluetoothSelect : UIbase
 		int num = 0;
 		foreach (KeyValuePair<string,string> bl in Devices)
 		{
-			Transform go = ((GameObject)Instantiate (Item)).transform;
+			Transform go = Instantiate (Item).transform;
 			go.gameObject.SetActive (true);
 			go.localPosition = Vector3.zero;
 			go.localScale = Vector3.one;
-			go.localRotation = Quaternion.Euler (0, 0, 0);
+			go.localRotation = Quaternion.identity;
 			go.parent = BluetoothBox;
-			go.gameObject.SetActive (true);
 			ItemBluetoothInfo itemInfo = go.GetComponent<ItemBluetoothInfo> ();
 			Debug.Log("MUID:"+muiid+"|"+bl.Value+"|"+(muiid == bl.Value));
 			itemInfo.MyParent = this;
 			// An entry counts as linked when its id equals muiid.
-			itemInfo.Reset (num, bl.Key, bl.Value,muiid == bl.Value ? true : false);
+			itemInfo.Reset (num, bl.Key, bl.Value,muiid == bl.Value);
 			num += 1;
 		}
 	}

@@ -85,7 +85,7 @@ public class PopupMidiSelect : UIbase
 			go.transform.SetParent (MidiSelectBox.transform);
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;
-			go.GetComponent<Toggle>().isOn = StaticData.MidiSelectIndex==i?true:false;
+			go.GetComponent<Toggle>().isOn = StaticData.MidiSelectIndex==i;
 			// The label comes from each model's brandName field.
 			go.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = (midiData[i] as Hashtable)["brandName"].ToString();
 		}
@@ -116,7 +116,7 @@ public class PopupMidiSelect : UIbase
 				go.name = i.ToString();
 				go.transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = midiConfigHt ["brandName"].ToString ();
 				// Child (0,1) marks the brand that is currently committed.
-				go.transform.GetChild (0).GetChild (1).gameObject.SetActive (StaticData.MidiConfigListIndex == i ? true : false);
+				go.transform.GetChild (0).GetChild (1).gameObject.SetActive (StaticData.MidiConfigListIndex == i);
                 go.GetComponent<Button> ().onClick.AddListener(()=>{
 					MidiConfigListIndex = int.Parse(go.name);
 					ResetBox(2);
@@ -145,7 +145,7 @@ public class PopupMidiSelect : UIbase
 				go.name = i.ToString ();
 				// Toggles are preset only when this list belongs to the committed brand.
 				if(StaticData.MidiConfigListIndex == MidiConfigListIndex)
-					go.GetComponent<Toggle> ().isOn = StaticData.MidiSelectIndex == i ? true : false;
+					go.GetComponent<Toggle> ().isOn = StaticData.MidiSelectIndex == i;
 				go.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = data ["brandName"] .ToString ()+"-"+data["modelNum"].ToString ();
 				// Fires when a toggle turns off as well as on, and commits both brand and model to
 				// StaticData.

@@ -29,7 +29,7 @@ public class PracticePanel : MonoBehaviour
         UIManage.Single.StartCoroutine(Load(url, type, save, (WWW www) =>
         {
             Texture2D tex = www.texture;
-            ScoreImg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            ScoreImg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
         }));
     }
 

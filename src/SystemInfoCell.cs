@@ -44,7 +44,7 @@ public class SystemInfoCell : MonoBehaviour {
 	{
 		this.isRead = isRead;
 		// The marker is shown only for unread messages.
-		if(!this.isRead){;
+		if(!this.isRead){
 			isReadText.SetActive(true);
 		}else{
 			isReadText.SetActive(false);

@@ -18,8 +18,7 @@ public class UIRelated : MonoBehaviour {
 
         if(ui == null)
             ui = this;
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen on while the app runs.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         eventSystem= GameObject.Find("EventSystem");
 
