@@ -111,7 +111,6 @@ public class AndroidApp : MonoBehaviour
 
     public void CloseUsbMidi()
     {
-        keylisten.isListen = false;
         OnEvent = null;
     }
 }

@@ -551,7 +551,6 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
         public static Quaternion identity { get { return new Quaternion(); } }
     }
 
